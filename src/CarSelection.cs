@@ -156,7 +156,7 @@ public class CarSelection : MonoBehaviour
 		Controller.UnlockType unlockType = component.unlockType;
 		int unlockValue = component.unlockValue;
 		bool flag = Controller.IsCarUnlocked();
-		if (unlockType == Controller.UnlockType.kNone)
+		if (unlockType == Controller.UnlockType.kUnlocked)
 		{
 			flag = true;
 		}
@@ -188,7 +188,7 @@ public class CarSelection : MonoBehaviour
 				num = Controller.GetTotalDrift();
 				break;
 			}
-			if (unlockType != Controller.UnlockType.kCash && unlockType != Controller.UnlockType.kNone)
+			if (unlockType != Controller.UnlockType.kCash && unlockType != Controller.UnlockType.kUnlocked)
 			{
 				float num2 = num;
 				string text2 = "m";

@@ -48,7 +48,7 @@ public class MainMenu : MonoBehaviour
 	
 	public void FreePlayPressed()
 	{
-		Controller.gameType = Constants.GameType.kGameFreePlay;
+		Controller.gameType = Constants.GameType.kGameFree;
 		StartGame();
 	}
 	
