@@ -1,0 +1,50 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts Game.exe under Mono as a user would, types the commands, and reads what it printed.
+/// Each instance has its own saved-progress file, so a second Run is a restart of the same player.
+/// </summary>
+public class GameRun : IDisposable
+{
+	public readonly string prefsFile = Path.GetTempFileName();
+	public string Output { get; private set; }
+
+	public GameRun()
+	{
+		File.Delete(prefsFile);
+	}
+
+	public string Run(string commands, string args = "")
+	{
+		string exe = typeof(Program).Assembly.Location;
+		ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\" " + args) {
+			RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false
+		};
+		info.EnvironmentVariables["PLAYERPREFS_FILE"] = prefsFile;
+		using (Process process = Process.Start(info)) {
+			process.StandardInput.Write(commands.Replace("; ", "\n") + "\n");
+			process.StandardInput.Close();
+			Output = process.StandardOutput.ReadToEnd();
+			process.WaitForExit();
+		}
+		return Output;
+	}
+
+	/// <summary>The lines of the last screen printed.</summary>
+	public string[] Screen()
+	{
+		string[] lines = Output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+		return lines.Skip(Array.FindLastIndex(lines, l => l.StartsWith("-- "))).Where(l => l.Length > 0).ToArray();
+	}
+
+	public void Dispose()
+	{
+		File.Delete(prefsFile);
+	}
+}
