@@ -199,9 +199,8 @@ public class CarSelection : MonoBehaviour
 					// 2.5.
 					num2 /= 1000f;
 				}
-				// This is a strict comparison, so reaching exactly the unlock value does not
-				// unlock the car.
-				if (num2 > unlockValue)
+				// Reaching the unlock value unlocks the car.
+				if (num2 >= unlockValue)
 				{
 					active = false;
 					active2 = false;

@@ -10,7 +10,10 @@ public class RemoveComps : MonoBehaviour
 	
 	void Start ()
 	{
-	
+		if (!hasRemovedItems) {
+			hasRemovedItems = true;
+			RemoveItems();
+		}
 	}
 
 	private void RemoveItems()
