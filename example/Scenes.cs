@@ -100,7 +100,7 @@ public static class Scenes
 		car.AddComponent<MobileInputGet>().enabled = false;
 		car.AddComponent<Rigidbody>();
 		car.AddComponent<BoxCollider>();
-		player.lights = Label("Lights", car, "on").gameObject;
+		player.lights = Label("Lights", car, "on", false).gameObject;
 		player.lights.AddComponent<Light>();
 		GameObject trigger = Make("LandingTrigger", car);
 		trigger.AddComponent<BoxCollider>().isTrigger = true;
@@ -128,15 +128,13 @@ public static class Scenes
 			Controller.UnlockType.kTotalJump, Controller.UnlockType.kTotalDrift, Controller.UnlockType.kCash };
 		int[] values = { 0, 5000, 2, 300, 200, 40000 };
 		for (int i = 0; i < 6; i++) {
-			int index = i;
-			GameObject car = Car(i + 1, copy => {
-				SelectCar select = copy.AddComponent<SelectCar>();
-				select.unlockType = types[index];
-				select.unlockValue = values[index];
-				copy.AddComponent<RemoveComps>();
-			});
-			car.transform.parent = selection.cars.transform;
-			car.transform.localPosition = new Vector3(i * 20, 0, 0);
+			// RemoveComps strips every script below it, so SelectCar sits on a holder above the copy.
+			GameObject slot = Make("Slot" + (i + 1), selection.cars);
+			SelectCar select = slot.AddComponent<SelectCar>();
+			select.unlockType = types[i];
+			select.unlockValue = values[i];
+			slot.transform.localPosition = new Vector3(i * 20, 0, 0);
+			Car(i + 1, copy => copy.AddComponent<RemoveComps>()).transform.parent = slot.transform;
 		}
 		selection.interactableElements = Label("Interactable", go, "< Left | Right > | Car Stats | Total Stats | More Money | Share").gameObject;
 		selection.buyButton = Label("BuyButton", selection.interactableElements, "Buy").gameObject;

@@ -82,12 +82,33 @@ public class ControllerTests
 	public void AValueWrittenThroughKTPlayerPrefsReadsBackWhenTheFileIsLoadedAgain()
 	{
 		Controller.Init();
+		Controller.SetTime((long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds);
 		Controller.UpdateMoney(345);
 		int available = Controller.GetAvailableMoney();
 		using (GameRun game = new GameRun()) {
 			File.Copy(prefsFile, game.prefsFile);
 			game.Run("MainMenu FreePlayPressed; wait 1; key Escape");
 			Assert.Contains("CashText: $ " + available, game.Screen());
+		}
+	}
+
+	[Fact]
+	public void SixHoursAwayPaysTheRewardOnceAndReschedulesTheReminders()
+	{
+		Controller.Init();
+		Controller.SetTime((long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds - 7 * 3600);
+		int available = Controller.GetAvailableMoney();
+		using (GameRun game = new GameRun()) {
+			File.Copy(prefsFile, game.prefsFile);
+			for (int run = 0; run < 2; run++) {
+				game.Run("MainMenu FreePlayPressed; wait 1; key Escape");
+				Assert.Contains("CashText: $ " + (available + 2000), game.Screen());
+			}
+			File.Delete(game.prefsFile);
+			File.Copy(prefsFile, game.prefsFile);
+			game.Run("MainMenu FreePlayPressed; wait 1");
+			Assert.Contains("6 hour reward", game.Output);
+			Assert.Contains("notification 1 in 21600 s: Driver 355: $2000 Bonus Cash", game.Output);
 		}
 	}
 

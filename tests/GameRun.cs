@@ -36,11 +36,16 @@ public class GameRun : IDisposable
 		return Output;
 	}
 
+	/// <summary>The first screen, then for each command its echo, what it printed and the screen after it.</summary>
+	public string[][] Screens()
+	{
+		return Output.Replace("\r", "").Split(new[] { "\n> " }, StringSplitOptions.None).Select(s => s.Split('\n')).ToArray();
+	}
+
 	/// <summary>The lines of the last screen printed.</summary>
 	public string[] Screen()
 	{
-		string[] lines = Output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-		return lines.Skip(Array.FindLastIndex(lines, l => l.StartsWith("-- "))).Where(l => l.Length > 0).ToArray();
+		return Screens().Last();
 	}
 
 	public void Dispose()

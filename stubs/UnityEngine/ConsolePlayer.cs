@@ -23,6 +23,7 @@ namespace UnityEngine
 			while (!Application.quitting && (line = input.ReadLine()) != null) {
 				line = line.Trim();
 				if (line.Length == 0 || line.StartsWith("#")) continue;
+				Console.WriteLine("> " + line);
 				int loads = Engine.loads;
 				Execute(line);
 				// A scene loaded by the command gets its first frame before the screen prints.

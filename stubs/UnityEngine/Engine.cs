@@ -139,7 +139,7 @@ namespace UnityEngine
 				Component c = (Component)obj;
 				c.destroyed = true;
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null) {
+				if (!ReferenceEquals(mb, null)) {
 					if (mb.live) Call(mb, "OnDisable");
 					if (mb.awoken) Call(mb, "OnDestroy");
 					timers.RemoveAll(x => x.owner == mb);
