@@ -155,7 +155,8 @@ public class GameController : MonoBehaviour {
 		hasShownRecordDriftNotification = false;
 		canAwardSpeedBonus = true;
 		canAwardDoubleSpeedBonus = true;
-		canAwardSpeedBonus = true;
+		canAwardJumpBonus = true;
+		canAwardBigJumpBonus = true;
 		achLabelShowCount = 0;
 		recordJumpSource = GetAudioSource(recordJumpClip);
 		recordDriftSource = GetAudioSource(recordDriftClip);
