@@ -42,6 +42,12 @@ public class GameRun : IDisposable
 		return Output.Replace("\r", "").Split(new[] { "\n> " }, StringSplitOptions.None).Select(s => s.Split('\n')).ToArray();
 	}
 
+	/// <summary>What the nth command with that text printed, and the screen after it.</summary>
+	public string[] After(string command, int nth = 1)
+	{
+		return Screens().Where(s => s[0] == command).ElementAt(nth - 1);
+	}
+
 	/// <summary>The lines of the last screen printed.</summary>
 	public string[] Screen()
 	{
