@@ -280,7 +280,7 @@ public static class Scenes
 
 		Make("GamePlayClickHandler").AddComponent<GamePlayClickHandler>();
 		GameObject coins = Make("CoinsParent");
-		for (int i = 1; i <= 10; i++) {
+		for (int i = 1; i <= 12; i++) {
 			GameObject coin = Make("Coin" + i, coins, true, "Coin");
 			coin.AddComponent<Animation>();
 			coin.AddComponent<BoxCollider>();
@@ -298,6 +298,7 @@ public static class Scenes
 
 		GameObject rocket = Make("Rocket", null, true, "Rocket");
 		rocket.AddComponent<Rigidbody>().isKinematic = true;
+		rocket.AddComponent<BoxCollider>();
 		Sound(rocket, "rocket", 3f);
 		rocket.AddComponent<Rocket>().particleEffect = Label("RocketFire", rocket, "fire", false).gameObject;
 

@@ -73,6 +73,8 @@ namespace UnityEngine
 				Input.mouseUp = false;
 			} else if (command == "set" && words.Count == 4) {
 				Set(words[1], words[2], words[3]);
+			} else if (command == "get" && words.Count == 3) {
+				Set(words[1], words[2], null);
 			} else if (words.Count >= 2) {
 				Message(words[0], words[1], words.Skip(2).ToList());
 			} else {
@@ -91,7 +93,10 @@ namespace UnityEngine
 				?? GameObject.all.FirstOrDefault(g => g.name == name);
 		}
 
-		/// <summary>A public field or property of a component, as the inspector or the physics would set it.</summary>
+		/// <summary>
+		/// Sets a public field or property of a component, as the inspector or the physics would, or
+		/// prints it when no value is given.
+		/// </summary>
 		private static void Set(string objectName, string member, string value)
 		{
 			GameObject go = Find(objectName);
@@ -103,6 +108,10 @@ namespace UnityEngine
 				return;
 			}
 			FieldInfo f = m as FieldInfo;
+			if (value == null) {
+				Console.WriteLine(objectName + " " + member + " = " + (f != null ? f.GetValue(c) : ((PropertyInfo)m).GetValue(c, null)));
+				return;
+			}
 			Type type = f != null ? f.FieldType : ((PropertyInfo)m).PropertyType;
 			object converted = Convert(value, type);
 			if (f != null) f.SetValue(c, converted);
@@ -150,7 +159,8 @@ namespace UnityEngine
 					return null;
 				}
 			}
-			GameObject go = Find(word);
+			// Only an active object can touch or be touched.
+			GameObject go = GameObject.all.FirstOrDefault(g => g.name == word && g.activeInHierarchy);
 			if (go == null) return null;
 			if (type == typeof(GameObject)) return go;
 			if (type == typeof(Transform)) return go.transform;
