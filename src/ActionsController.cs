@@ -44,7 +44,21 @@ public class ActionsController : MonoBehaviour {
 	}
 
     void ExecutePracticeCycle() {
-        
+        Invoke("StartNormalRain", practiceRainDelay);
+        Invoke("StartFireRain", practiceFireRainDelay);
+        Invoke("Activate2Helis", practiceTwoHeliFlyDelay);
+        Invoke("ActivateChaseCar", practiceChaseCar1Delay);
+        Invoke("DeactivateChaseCar", practiceChaseCar1Delay + practiceChaseCar1Duration);
+        Invoke("Activate2Planes", practiceTwoPlanesFlyDelay);
+        Invoke("Activate3Helis", practiceThreeHeliFlyDelay);
+        Invoke("ActivateChaseCar", practiceChaseCar2Delay);
+        Invoke("Activate3Planes", practiceThreePlanesFlyDelay);
+        Invoke("Activate3Helis", practiceThreeHeli2FlyDelay);
+        Invoke("Activate4Planes", practiceFourPlanesFlyDelay);
+        Invoke("Activate4Helis", practiceFourHeliFlyDelay);
+        Invoke("ActivateChaseCar", practiceChaseCar3Delay);
+        Invoke("DeactivateChaseCar", practiceChaseCar3Delay + practiceChaseCar3Duration);
+        Invoke("CheckForFinalAd", practiceChaseCar3Delay + practiceChaseCar3Duration);
     }
 
 

@@ -52,6 +52,12 @@ public class MainMenu : MonoBehaviour
 		StartGame();
 	}
 	
+	public void PracticePressed()
+	{
+		Controller.gameType = Constants.GameType.kGamePractice;
+		StartGame();
+	}
+	
 	private void StartGame()
 	{
 		buttonClick.Play();
