@@ -112,7 +112,7 @@ public static class Scenes
 	{
 		GameObject go = Make("MainMenu");
 		MainMenu menu = go.AddComponent<MainMenu>();
-		menu.buttons = Label("Buttons", go, "Barrels | Helicopters | Planes | Score | Free Play").gameObject;
+		menu.buttons = Label("Buttons", go, "Barrels | Helicopters | Planes | Score | Free Play | Practice").gameObject;
 		menu.loadingGroup = Make("LoadingGroup", go, false);
 		Label("LoadingText", menu.loadingGroup, "Loading...");
 		menu.buttonClick = Sound(go, "click");
@@ -333,5 +333,23 @@ public static class Scenes
 		actions.chaseCar = Label("ChaseCar", null, "chasing", false).gameObject;
 		actions.heliController = Fleet("PracticeHelis", "Helicopter", 40f);
 		actions.planesController = Fleet("PracticePlanes", "Plane", 120f);
+		// Seconds from the round's start (rain times in minutes), inside the 2:00 timer and clear of
+		// the game's own ad countdowns at 45 and 90 s.
+		actions.practiceRainDelay = 3f;
+		actions.practiceRainTime = 0.25f;
+		actions.practiceFireRainDelay = 6f;
+		actions.practiceFireRainTime = 0.2f;
+		actions.practiceTwoHeliFlyDelay = 10f;
+		actions.practiceChaseCar1Delay = 15f;
+		actions.practiceChaseCar1Duration = 8f;
+		actions.practiceTwoPlanesFlyDelay = 20f;
+		actions.practiceThreeHeliFlyDelay = 30f;
+		actions.practiceChaseCar2Delay = 40f;
+		actions.practiceThreePlanesFlyDelay = 48f;
+		actions.practiceThreeHeli2FlyDelay = 60f;
+		actions.practiceFourPlanesFlyDelay = 72f;
+		actions.practiceFourHeliFlyDelay = 82f;
+		actions.practiceChaseCar3Delay = 95f;
+		actions.practiceChaseCar3Duration = 10f;
 	}
 }
