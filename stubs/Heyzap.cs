@@ -1,6 +1,7 @@
 // Stands in for the Heyzap ads SDK, not its code: no ad network is reached. fetch makes an ad
 // available, show uses it up (until the next fetch), and every state is printed and reported to the
 // display listener as the SDK would report it.
+using System;
 using UnityEngine;
 
 public static class HeyzapAds
@@ -13,67 +14,65 @@ public static class HeyzapAds
 	}
 }
 
-public static class HZInterstitialAd
+/// <summary>One kind of ad: what it reports when shown, and whether one is fetched.</summary>
+internal class HZAdUnit
 {
-	public delegate void AdDisplayListener(string adState, string adTag);
+	private string kind;
+	private string[] showStates;
+	private bool available;
+	internal Action<string, string> listener;
 
-	private static AdDisplayListener listener;
-	private static bool available;
+	internal HZAdUnit(string kind, params string[] showStates)
+	{
+		this.kind = kind;
+		this.showStates = showStates;
+	}
 
-	public static void setDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
-
-	public static void fetch(string tag)
+	internal void Fetch(string tag)
 	{
 		available = true;
 		Report("available", tag);
 	}
 
-	public static bool isAvailable(string tag) { return available; }
+	internal bool IsAvailable()
+	{
+		return available;
+	}
 
-	public static void show(string tag)
+	internal void Show(string tag)
 	{
 		if (!available) return;
 		available = false;
-		Report("show", tag);
-		Report("hide", tag);
+		foreach (string state in showStates) Report(state, tag);
 	}
 
-	private static void Report(string state, string tag)
+	private void Report(string state, string tag)
 	{
-		Debug.Log("interstitial: " + state);
+		Debug.Log(kind + ": " + state);
 		if (listener != null) listener(state, tag);
 	}
+}
+
+public static class HZInterstitialAd
+{
+	public delegate void AdDisplayListener(string adState, string adTag);
+
+	private static HZAdUnit unit = new HZAdUnit("interstitial", "show", "hide");
+
+	public static void setDisplayListener(AdDisplayListener listener) { unit.listener = (state, tag) => listener(state, tag); }
+	public static void fetch(string tag) { unit.Fetch(tag); }
+	public static bool isAvailable(string tag) { return unit.IsAvailable(); }
+	public static void show(string tag) { unit.Show(tag); }
 }
 
 public static class HZIncentivizedAd
 {
 	public delegate void AdDisplayListener(string adState, string adTag);
 
-	private static AdDisplayListener listener;
-	private static bool available;
+	private static HZAdUnit unit = new HZAdUnit("rewarded video", "show", "incentivized_result_complete", "hide");
 
-	public static void setDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
-
-	public static void fetch(string tag)
-	{
-		available = true;
-		Report("available", tag);
-	}
-
-	public static bool isAvailable(string tag) { return available; }
-
-	public static void show(string tag)
-	{
-		if (!available) return;
-		available = false;
-		Report("show", tag);
-		Report("incentivized_result_complete", tag);
-		Report("hide", tag);
-	}
-
-	private static void Report(string state, string tag)
-	{
-		Debug.Log("rewarded video: " + state);
-		if (listener != null) listener(state, tag);
-	}
+	public static void setDisplayListener(AdDisplayListener listener) { unit.listener = (state, tag) => listener(state, tag); }
+	public static void fetch(string tag) { unit.Fetch(tag); }
+	public static bool isAvailable(string tag) { return unit.IsAvailable(); }
+	public static void show(string tag) { unit.Show(tag); }
 }
