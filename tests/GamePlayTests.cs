@@ -8,12 +8,13 @@ public class GamePlayTests
 	const string Jump = "GameController UpdateJumpDistance ";
 
 	[Fact]
-	public void ARunRotatesItsStartingPointAndMusicAndShowsLoadingAndCoins()
+	public void ARunRotatesItsStartingPointAndMusicFollowsTheCarAndShowsLoadingAndCoins()
 	{
 		using (GameRun game = new GameRun()) {
 			for (int run = 1; run <= 2; run++) {
-				game.Run("MainMenu FreePlayPressed; wait 0.8; wait 10");
+				game.Run("MainMenu FreePlayPressed; wait 0.8; get MainCamera Transform.position; wait 10");
 				string[] start = game.After("wait 0.8");
+				Assert.Contains("MainCamera Transform.position = (" + (run - 1) * 1000 + ".0, 2.0, -6.0)", game.After("get MainCamera Transform.position"));
 				Assert.Contains("sound: music " + run, start);
 				Assert.Contains("Car_1(Clone) repaired", start);
 				Assert.Contains("LoadingPanel: Loading...", start);
