@@ -107,7 +107,7 @@ namespace UnityEngine
 		internal static Object Instantiate(Object original)
 		{
 			Prefab prefab = (Prefab)original;
-			int mark = GameObject.all.Count == 0 ? 0 : GameObject.all.Max(g => g.id);
+			int mark = GameObject.lastId;
 			loading++;
 			GameObject go = prefab.build();
 			loading--;
@@ -161,7 +161,7 @@ namespace UnityEngine
 			loads++;
 			foreach (GameObject go in GameObject.all.Where(g => g.transform.parent == null && !g.kept).ToList()) DestroyNow(go);
 			Application.loadedLevelName = name;
-			int mark = GameObject.all.Count == 0 ? 0 : GameObject.all.Max(g => g.id);
+			int mark = GameObject.lastId;
 			loading++;
 			Application.scenes[name]();
 			loading--;

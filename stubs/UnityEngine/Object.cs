@@ -70,7 +70,7 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal static List<GameObject> all = new List<GameObject>();
-		private static int lastId;
+		internal static int lastId;
 		internal int id;
 		internal bool active = true;
 		internal bool kept;
