@@ -87,10 +87,14 @@ namespace UnityEngine
 			return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 		}
 
+		private static GameObject Active(string name)
+		{
+			return GameObject.all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+		}
+
 		private static GameObject Find(string name)
 		{
-			return GameObject.all.FirstOrDefault(g => g.name == name && g.activeInHierarchy)
-				?? GameObject.all.FirstOrDefault(g => g.name == name);
+			return Active(name) ?? GameObject.all.FirstOrDefault(g => g.name == name);
 		}
 
 		/// <summary>
@@ -122,7 +126,7 @@ namespace UnityEngine
 		/// <summary>Sends the message to the active object of that name, with the words as its arguments.</summary>
 		private static void Message(string objectName, string method, List<string> words)
 		{
-			GameObject go = GameObject.all.FirstOrDefault(g => g.name == objectName && g.activeInHierarchy);
+			GameObject go = Active(objectName);
 			if (go == null) {
 				Console.WriteLine("no active object: " + objectName);
 				return;
@@ -160,7 +164,7 @@ namespace UnityEngine
 				}
 			}
 			// Only an active object can touch or be touched.
-			GameObject go = GameObject.all.FirstOrDefault(g => g.name == word && g.activeInHierarchy);
+			GameObject go = Active(word);
 			if (go == null) return null;
 			if (type == typeof(GameObject)) return go;
 			if (type == typeof(Transform)) return go.transform;
