@@ -102,6 +102,10 @@ public static class Scenes
 		car.AddComponent<BoxCollider>();
 		player.lights = Label("Lights", car, "on", false).gameObject;
 		player.lights.AddComponent<Light>();
+		player.tailLightsRenderer = Make("TailLights", car).AddComponent<MeshRenderer>();
+		player.tailLightsRenderer.material = new Material { name = "tail lights" };
+		player.normalTexture = new Texture { name = "tail lights normal" };
+		player.brakeTexture = new Texture { name = "tail lights brake" };
 		GameObject trigger = Make("LandingTrigger", car);
 		trigger.AddComponent<BoxCollider>().isTrigger = true;
 		trigger.AddComponent<LandingTrigger>().player = player;

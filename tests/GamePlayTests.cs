@@ -162,6 +162,21 @@ public class GamePlayTests
 	}
 
 	[Fact]
+	public void TailLightsTakeTheNormalTextureOnAccelerationAndTheBrakeTextureOnlyAfterIt()
+	{
+		const string Texture = "get TailLights MeshRenderer.material.mainTexture";
+		using (GameRun game = new GameRun()) {
+			game.Run("MainMenu FreePlayPressed; wait 1; Car_1(Clone) SetBrakeShader; " + Texture + "; Car_1(Clone) SetAccelerationShader; "
+				+ Texture + "; Car_1(Clone) SetBrakeShader; " + Texture + "; Car_1(Clone) SetBrakeShader; " + Texture);
+			string shown = "TailLights MeshRenderer.material.mainTexture = ";
+			Assert.Contains(shown, game.After(Texture, 1));
+			Assert.Contains(shown + "tail lights normal", game.After(Texture, 2));
+			Assert.Contains(shown + "tail lights brake", game.After(Texture, 3));
+			Assert.Contains(shown + "tail lights brake", game.After(Texture, 4));
+		}
+	}
+
+	[Fact]
 	public void AnAdIsAnnouncedThenShownAndPausesTheGameOnAPhone()
 	{
 		using (GameRun game = new GameRun()) {

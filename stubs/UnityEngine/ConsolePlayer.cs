@@ -99,21 +99,28 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Sets a public field or property of a component, as the inspector or the physics would, or
-		/// prints it when no value is given.
+		/// prints it when no value is given (an asset by its name). The member may be a path
+		/// through the component's members, as in MeshRenderer.material.mainTexture.
 		/// </summary>
 		private static void Set(string objectName, string member, string value)
 		{
 			GameObject go = Find(objectName);
 			string[] parts = member.Split('.');
-			Component c = go == null || parts.Length != 2 ? null : go.components.FirstOrDefault(x => x.GetType().Name == parts[0]);
-			MemberInfo m = c == null ? null : c.GetType().GetMember(parts[1]).FirstOrDefault(x => x is FieldInfo || x is PropertyInfo);
-			if (m == null) {
+			object c = go == null ? null : go.components.FirstOrDefault(x => x.GetType().Name == parts[0]);
+			MemberInfo m = null;
+			for (int i = 1; i < parts.Length && c != null; i++) {
+				m = c.GetType().GetMember(parts[i]).FirstOrDefault(x => x is FieldInfo || x is PropertyInfo);
+				if (m == null || i == parts.Length - 1) break;
+				c = Read(m, c);
+			}
+			if (m == null || c == null) {
 				Console.WriteLine("unknown object or member: " + objectName + " " + member);
 				return;
 			}
 			FieldInfo f = m as FieldInfo;
 			if (value == null) {
-				Console.WriteLine(objectName + " " + member + " = " + (f != null ? f.GetValue(c) : ((PropertyInfo)m).GetValue(c, null)));
+				object read = Read(m, c);
+				Console.WriteLine(objectName + " " + member + " = " + (read is Object ? ((Object)read).name : read));
 				return;
 			}
 			Type type = f != null ? f.FieldType : ((PropertyInfo)m).PropertyType;
@@ -121,6 +128,12 @@ namespace UnityEngine
 			if (f != null) f.SetValue(c, converted);
 			else ((PropertyInfo)m).SetValue(c, converted, null);
 			Frames(1);
+		}
+
+		private static object Read(MemberInfo m, object owner)
+		{
+			FieldInfo f = m as FieldInfo;
+			return f != null ? f.GetValue(owner) : ((PropertyInfo)m).GetValue(owner, null);
 		}
 
 		/// <summary>Sends the message to the active object of that name, with the words as its arguments.</summary>
