@@ -299,6 +299,7 @@ public static class Scenes
 		loot.AddComponent<MeshRenderer>();
 		Sound(loot, "loot", 1f);
 		loot.AddComponent<Loot>().lootVal = 500;
+		loot.AddComponent<Rotate>();
 
 		GameObject rocket = Make("Rocket", null, true, "Rocket");
 		rocket.AddComponent<Rigidbody>().isKinematic = true;

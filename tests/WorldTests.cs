@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -30,10 +31,13 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void LootPaysOnceAndIsGoneWhenItsSoundEndsAndInLaterRuns()
+	public void LootTurnsPaysOnceAndIsGoneWhenItsSoundEndsAndInLaterRuns()
 	{
+		const string Angles = "get Loot Transform.localEulerAngles";
 		using (GameRun game = new GameRun()) {
-			game.Run(Start + Touch + "Loot; " + Touch + "Loot; wait 1; " + Touch + "Loot");
+			game.Run(Start + Angles + "; wait 0.5; " + Angles + "; " + Touch + "Loot; " + Touch + "Loot; wait 1; " + Touch + "Loot");
+			float[] turned = new[] { 1, 2 }.Select(n => float.Parse(game.After(Angles, n)[1].Split(',')[1], CultureInfo.InvariantCulture)).ToArray();
+			Assert.Equal(25f, turned[1] - turned[0], 1);
 			Assert.Contains("sound: loot", game.After(Touch + "Loot"));
 			Assert.Contains("CashLabel: $ 500", game.After(Touch + "Loot", 2));
 			Assert.DoesNotContain("sound: loot", game.After(Touch + "Loot", 2));
