@@ -99,14 +99,15 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Sets a public field or property of a component, as the inspector or the physics would, or
-		/// prints it when no value is given (an asset by its name). The member may be a path
+		/// prints it when no value is given (an asset by its name). What is printed may be a path
 		/// through the component's members, as in MeshRenderer.material.mainTexture.
 		/// </summary>
 		private static void Set(string objectName, string member, string value)
 		{
 			GameObject go = Find(objectName);
 			string[] parts = member.Split('.');
-			object c = go == null ? null : go.components.FirstOrDefault(x => x.GetType().Name == parts[0]);
+			// Only get follows a longer path: a set through a struct would change a copy.
+			object c = go == null || (value != null && parts.Length != 2) ? null : go.components.FirstOrDefault(x => x.GetType().Name == parts[0]);
 			MemberInfo m = null;
 			for (int i = 1; i < parts.Length && c != null; i++) {
 				m = c.GetType().GetMember(parts[i]).FirstOrDefault(x => x is FieldInfo || x is PropertyInfo);
