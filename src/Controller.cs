@@ -185,12 +185,12 @@ public static class Controller
 
 
 	/// <summary>
-	/// Key concatenates car, id and value without separators, so car 1 loot 12 value 3 and car 11
-	/// loot 2 value 3 share one key.
+	/// Key joins car, id and value with separators, so car 1 loot 12 value 3 and car 11 loot 2
+	/// value 3 keep their own keys.
 	/// </summary>
 	public static bool IsLootCollected(int lootId, int lootVal)
 	{
-		int val = GetValue(lootKey + carNumber + lootId + lootVal);
+		int val = GetValue(lootKey + carNumber + "_" + lootId + "_" + lootVal);
 		
 		if (val == 0)
 		{
@@ -226,7 +226,7 @@ public static class Controller
 	/// </summary>
 	public static void CollectLoot(int lootId, int lootVal)
 	{
-		SetValue(lootKey + carNumber + lootId + lootVal, 1241);
+		SetValue(lootKey + carNumber + "_" + lootId + "_" + lootVal, 1241);
 	}
 
 	public static bool IsRocketHit(int rocketId)
