@@ -16,7 +16,7 @@ public class Coin : MonoBehaviour
 		if (Controller.IsCoinCollected(coinIndex))
 		{
 			gameObject.SetActive(false);
-			Controller.UpdateCollectedCoins();
+			Controller.UpdateCollectedCoins(true);
 			return;
 		}
 		GetComponent<Animation>()["RotateAnim2"].speed = 0.7f;

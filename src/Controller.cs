@@ -131,12 +131,13 @@ public static class Controller
 
 	/// <summary>
 	/// Fires the complete label on every collect at or past the total, not just the first; with a
-	/// total of 0 the first collect triggers it.
+	/// total of 0 the first collect triggers it. The recount of earlier collects at start does not
+	/// fire it, as later coin parents have not added their totals yet.
 	/// </summary>
-	public static void UpdateCollectedCoins()
+	public static void UpdateCollectedCoins(bool isStarting = false)
 	{
 		collectedCoins ++;
-		if (collectedCoins >= totalCoins)
+		if (!isStarting && collectedCoins >= totalCoins)
 		{
 			if (GameController.SharedController())
 				GameController.SharedController().ShowGameCompleteLabel();
