@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Xml.Serialization;
 
 /// <summary>
 /// Static facade over KTPlayerPrefs for all saved progress; every read of a missing key yields 0,
@@ -172,9 +171,7 @@ public static class Controller
 	public static int GetBackgroundMusicIndex()
 	{
 		int val = GetValue(backgroundMusicKey);
-		int next = 0;
-		
-		next = val + 1;
+		int next = val + 1;
 		if (next >= 3)
 		{
 			next = 0;
@@ -293,7 +290,7 @@ public static class Controller
 	/// </summary>
 	public static void UpdateRecordJump(int val)
 	{
-		SetValue(recordJumpKey + carNumber, (int)val);
+		SetValue(recordJumpKey + carNumber, val);
 	}
 	
 	/// <summary>
@@ -301,31 +298,28 @@ public static class Controller
 	/// </summary>
 	public static void UpdateTotalJump(int val)
 	{
-		int val2 = GetTotalJump();
-		SetValue(totalJumpKey, (int)val + val2);
+		SetValue(totalJumpKey, val + GetTotalJump());
 	}
 	
 	public static void UpdateRecordDrift(int val)
 	{
-		SetValue(recordDriftKey + carNumber, (int)val);
+		SetValue(recordDriftKey + carNumber, val);
 	}
 	
 	public static void UpdateTotalDrift(int val)
 	{
-		int val2 = GetTotalDrift();
-		SetValue(totalDriftKey, (int)val + val2);
+		SetValue(totalDriftKey, val + GetTotalDrift());
 	}
 	
 	public static void UpdateRecordSpeed(int val)
 	{
-		SetValue(recordSpeedKey + carNumber, (int)val);
+		SetValue(recordSpeedKey + carNumber, val);
 	}
 	
 	
 	public static void UpdateTotalDistance(int val)
 	{
-		int val2 = GetTotalDistance();
-		SetValue(totalDistanceKey, (int)val + val2);
+		SetValue(totalDistanceKey, val + GetTotalDistance());
 	}
 	
 	public static int GetRecordJump()
@@ -398,8 +392,8 @@ public static class Controller
 	/// </summary>
 	public static void UpdateMoney(int val)
 	{
-		SetValue(totalMoneyKey, GetTotalMoney() + (int)val);
-		SetValue(availableMoneyKey, GetAvailableMoney() + (int)val);
+		SetValue(totalMoneyKey, GetTotalMoney() + val);
+		SetValue(availableMoneyKey, GetAvailableMoney() + val);
 	}
 	
 	/// <summary>
@@ -408,7 +402,7 @@ public static class Controller
 	public static void DeductMoney(int val)
 	{
 		int newVal = GetAvailableMoney();
-		newVal -= (int)val;
+		newVal -= val;
 		if (newVal < 0)
 		{
 			newVal = 0;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Xml.Serialization;
 
 /// <summary>
 /// Timed weather: rain with periodic lightning, plus fire rain and snow toggled by callers.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using System.Linq;
-using System.Xml.Serialization;
 
 /// <summary>
 /// Aircraft moving along a spline; when hit it falls, pays cash and is removed after a second.

@@ -226,7 +226,7 @@ public class GameController : MonoBehaviour {
 		// calls act.
 		if (Controller.gameType != Constants.GameType.kGameFree) {
 			if (time > 0) {
-				time -= Time.deltaTime * 1f;
+				time -= Time.deltaTime;
 				int mins = (int)(time / 60);
 				// Truncates to whole seconds: 125.7 s displays as 2:05.
 				int secs = (int)time % 60;
@@ -257,7 +257,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	void SetupPlayer() {
-		GameObject vehicle = Instantiate(Resources.Load("Cars/" + "Car_" + Controller.carNumber)) as GameObject;
+		GameObject vehicle = Instantiate(Resources.Load("Cars/Car_" + Controller.carNumber)) as GameObject;
 		player = vehicle.GetComponent<Player>();
 		Camera.main.GetComponent<VehicleCameraController>().target = vehicle.transform;
 		// The camera controller is disabled while the camera is shifted back, then re-enabled.
@@ -481,7 +481,7 @@ public class GameController : MonoBehaviour {
 		}
 		// distance is kept in km, so it is stored as metres: 1.25 km becomes 1250.
 		int newDistance = (int)(distance * 1000f);
-		Controller.UpdateTotalDistance((int)newDistance);
+		Controller.UpdateTotalDistance(newDistance);
 		Controller.UpdateTotalJump(totalJumpDistance);
 		Controller.UpdateTotalDrift(totalDriftDistance);
 		Controller.UpdateMoney(totalEarnedCash);

@@ -100,9 +100,7 @@ public static class KTPlayerPrefs
 	/// </summary>
 	private static string GetKey(string key)
 	{
-		string tmpKey = string.Empty;
-		tmpKey = string.Empty + key.GetHashCode() + key;
-		return tmpKey;
+		return key.GetHashCode() + key;
 	}
 	
 	/// <summary>
@@ -111,15 +109,11 @@ public static class KTPlayerPrefs
 	/// </summary>
 	private static string GetValue(int val)
 	{
-		string tmpVal = string.Empty;
-		tmpVal = string.Empty + string.Empty + val.GetHashCode() + "$" + val;
-		return tmpVal;
+		return val.GetHashCode() + "$" + val;
 	}
 
 	private static string GetLongValue(long val)
 	{
-		string tmpVal = string.Empty;
-		tmpVal = string.Empty + string.Empty + val.GetHashCode() + "$" + val;
-		return tmpVal;
+		return val.GetHashCode() + "$" + val;
 	}
 }
