@@ -119,7 +119,7 @@ public class ActionsController : MonoBehaviour {
     void CheckForFinalAd() {
         bool canShowAd = GameController.SharedController().CheckForAds();
         if(canShowAd) {
-            AdManager.InterstialShownComplete += FinishPractice;
+            AdManager.InterstitialShownComplete += FinishPractice;
         } else {
             FinishPractice();
         }
@@ -147,7 +147,7 @@ public class ActionsController : MonoBehaviour {
     void FinishPractice() {
         // Unsubscribing first keeps a later interstitial from finishing the practice round a
         // second time.
-        AdManager.InterstialShownComplete -= FinishPractice;
+        AdManager.InterstitialShownComplete -= FinishPractice;
         ShowVehicleMessage("Practice Round Complete!");
         GameController.SharedController().PlayVictorySound();
     }

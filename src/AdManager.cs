@@ -8,7 +8,7 @@ public static class AdManager
 	/// Interstitial callbacks arrive as state strings; several states are handled only by logging
 	/// or not at all.
 	/// </summary>
-	private static HZInterstitialAd.AdDisplayListener interstialListener = delegate(string adState, string adTag)
+	private static HZInterstitialAd.AdDisplayListener interstitialListener = delegate(string adState, string adTag)
 	{
 		// Pauses the game once for an ad flagged as shown during play, and then clears the flag.
 		if (adState.Equals("show") && duringGamePlayAd)
@@ -19,9 +19,9 @@ public static class AdManager
 				GameController.SharedController().PauseGame(true);
 			}
 		}
-		if (adState.Equals("hide") && InterstialShownComplete != null)
+		if (adState.Equals("hide") && InterstitialShownComplete != null)
 		{
-			InterstialShownComplete();
+			InterstitialShownComplete();
 		}
 		if (adState.Equals("click"))
 		{
@@ -37,7 +37,7 @@ public static class AdManager
 			// which the flag is cleared so it never repeats.
 			if (Controller.canPlayStartingAd)
 			{
-				ShowInterstial();
+				ShowInterstitial();
 				Controller.canPlayStartingAd = false;
 			}
 		}
@@ -53,7 +53,7 @@ public static class AdManager
 		}
 	};
 
-	private static HZIncentivizedAd.AdDisplayListener listener = delegate(string adState, string adTag)
+	private static HZIncentivizedAd.AdDisplayListener incentivizedListener = delegate(string adState, string adTag)
 	{
 		if (adState.Equals("show"))
 		{
@@ -95,7 +95,7 @@ public static class AdManager
 	/// </summary>
 	public static event AdManagerDelegate RewardedVideoSeenComplete;
 
-	public static event AdManagerDelegate InterstialShownComplete;
+	public static event AdManagerDelegate InterstitialShownComplete;
 
 	public static void Init()
 	{
@@ -103,10 +103,10 @@ public static class AdManager
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 		{
 			HeyzapAds.start(heyzapPublisherId, HeyzapAds.FLAG_NO_OPTIONS);
-			HZIncentivizedAd.setDisplayListener(listener);
-			HZInterstitialAd.setDisplayListener(interstialListener);
+			HZIncentivizedAd.setDisplayListener(incentivizedListener);
+			HZInterstitialAd.setDisplayListener(interstitialListener);
 		}
-		CacheInterstial();
+		CacheInterstitial();
 		CacheRewardedVideo();
 	}
 
@@ -153,12 +153,12 @@ public static class AdManager
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 		{
 			// A miss starts a fetch so that a later check can succeed.
-			bool flag = HZIncentivizedAd.isAvailable("default");
-			if (!flag)
+			bool isAvailable = HZIncentivizedAd.isAvailable("default");
+			if (!isAvailable)
 			{
 				CacheRewardedVideo();
 			}
-			return flag;
+			return isAvailable;
 		}
 		// Off device, the check always reports a video as available.
 		return true;
@@ -197,7 +197,7 @@ public static class AdManager
 		}
 	}
 
-	private static void CacheInterstial()
+	private static void CacheInterstitial()
 	{
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 		{
@@ -208,7 +208,7 @@ public static class AdManager
 		}
 	}
 
-	public static void ShowInterstial(bool isForced = false)
+	public static void ShowInterstitial(bool isForced = false)
 	{
 		Debug.Log("Ad Show Interstial");
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
@@ -217,7 +217,7 @@ public static class AdManager
 			if (!Controller.isProVersion || isForced)
 			{
 				HZInterstitialAd.show("default");
-				CacheInterstial();
+				CacheInterstitial();
 			}
 		}
 	}

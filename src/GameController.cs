@@ -402,7 +402,7 @@ public class GameController : MonoBehaviour {
 			ShowAdLabel();
 		} else {
 			AdManager.duringGamePlayAd = true;
-			AdManager.ShowInterstial(false);
+			AdManager.ShowInterstitial(false);
 			adShowLabel.gameObject.SetActive(false);
 		}
 	}
@@ -500,7 +500,7 @@ public class GameController : MonoBehaviour {
 	void ShowGameOver() {
 		if (!gameOverPanel.activeSelf) {
 			gameOverPanel.SetActive(true);
-			AdManager.ShowInterstial(false);
+			AdManager.ShowInterstitial(false);
 			if (GamePaused != null) {
 				GamePaused();
 			}

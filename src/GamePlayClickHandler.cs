@@ -49,7 +49,7 @@ public class GamePlayClickHandler : MonoBehaviour {
 	/// Shows an interstitial directly, bypassing the controller's pause check.
 	/// </summary>
 	public void MoreGamesPressed() {
-		AdManager.ShowInterstial(true);
+		AdManager.ShowInterstitial(true);
 	}
 
 	#endregion
