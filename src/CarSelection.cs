@@ -75,14 +75,14 @@ public class CarSelection : MonoBehaviour
 		}
 		if (Input.GetMouseButtonUp(0))
 		{
-			float num = Input.mousePosition.x - startingXPos;
+			float dragDistance = Input.mousePosition.x - startingXPos;
 			// A drag of more than 200 pixels counts as a swipe. Dragging right moves to the
 			// previous car and dragging left moves to the next.
-			if (num > 200f)
+			if (dragDistance > 200f)
 			{
 				LeftButtonPressed();
 			}
-			else if (num < -200f)
+			else if (dragDistance < -200f)
 			{
 				RightButtonPressed();
 			}
@@ -152,89 +152,87 @@ public class CarSelection : MonoBehaviour
 
 	private void UpdatePurchaseUI()
 	{
-		SelectCar component = cars.transform.GetChild(index).GetComponent<SelectCar>();
-		Controller.UnlockType unlockType = component.unlockType;
-		int unlockValue = component.unlockValue;
-		bool flag = Controller.IsCarUnlocked();
+		SelectCar selectCar = cars.transform.GetChild(index).GetComponent<SelectCar>();
+		Controller.UnlockType unlockType = selectCar.unlockType;
+		int unlockValue = selectCar.unlockValue;
+		bool isUnlocked = Controller.IsCarUnlocked();
 		if (unlockType == Controller.UnlockType.kUnlocked)
 		{
-			flag = true;
+			isUnlocked = true;
 		}
 		string text = "Total ";
-		bool active = false;
-		bool active2 = false;
-		bool active3 = false;
-		if (flag)
+		bool showInfo = false;
+		bool showBuy = false;
+		bool showDrive = false;
+		if (isUnlocked)
 		{
-			active = false;
-			active2 = false;
-			active3 = true;
+			showInfo = false;
+			showBuy = false;
+			showDrive = true;
 		}
 		else
 		{
-			int num = 0;
+			int total = 0;
 			switch (unlockType)
 			{
 			case Controller.UnlockType.kTotalDistance:
 				text += "Distance: ";
-				num = Controller.GetTotalDistance();
+				total = Controller.GetTotalDistance();
 			break;
 			case Controller.UnlockType.kTotalJump:
 				text += "Jump: ";
-				num = Controller.GetTotalJump();
+				total = Controller.GetTotalJump();
 				break;
 			case Controller.UnlockType.kTotalDrift:
 				text += "Drift: ";
-				num = Controller.GetTotalDrift();
+				total = Controller.GetTotalDrift();
 				break;
 			}
 			if (unlockType != Controller.UnlockType.kCash && unlockType != Controller.UnlockType.kUnlocked)
 			{
-				float num2 = num;
-				string text2 = "m";
+				float progress = total;
+				string unit = "m";
 				if (unlockType == Controller.UnlockType.kTotalDistance)
 				{
-					text2 = "km";
+					unit = "km";
 					// Distance is stored in metres and shown in km; for example, 2500 is shown as
 					// 2.5.
-					num2 /= 1000f;
+					progress /= 1000f;
 				}
 				// Reaching the unlock value unlocks the car.
-				if (num2 >= unlockValue)
+				if (progress >= unlockValue)
 				{
-					active = false;
-					active2 = false;
-					active3 = true;
+					showInfo = false;
+					showBuy = false;
+					showDrive = true;
 				}
 				else
 				{
 					if (unlockType == Controller.UnlockType.kTotalDistance)
 					{
-						string text3 = text;
-						text = text3 + num2.ToString("F1") + "/" + unlockValue + " " + text2;
+						text += progress.ToString("F1") + "/" + unlockValue + " " + unit;
 					}
 					else
 					{
-						string text3 = text;
-						text = text3 + (int)num2 + "/" + unlockValue + " " + text2;
+						text += (int)progress + "/" + unlockValue + " " + unit;
 					}
-					active = true;
-					active2 = false;
-					active3 = false;
+					showInfo = true;
+					showBuy = false;
+					showDrive = false;
 				}
 			}
 			else if (unlockType == Controller.UnlockType.kCash)
 			{
-				active = true;
-				active2 = true;
-				active3 = false;
+				showInfo = true;
+				showBuy = true;
+				showDrive = false;
 				text = "Unlock by $" + unlockValue;
 			}
 		}
 		infoText.text = text;
-		infoText.gameObject.SetActive(active);
-		buyButton.SetActive(active2);
-		driveButton.SetActive(active3);
+		infoText.gameObject.SetActive(showInfo);
+		buyButton.SetActive(showBuy);
+		driveButton.SetActive(showDrive);
 	}
 
 	private void DismissPopup()
@@ -345,9 +343,9 @@ public class CarSelection : MonoBehaviour
 	{
 		if (!IsPopupShowing())
 		{
-			SelectCar component = cars.transform.GetChild(index).GetComponent<SelectCar>();
-			Controller.UnlockType unlockType = component.unlockType;
-			int unlockValue = component.unlockValue;
+			SelectCar selectCar = cars.transform.GetChild(index).GetComponent<SelectCar>();
+			Controller.UnlockType unlockType = selectCar.unlockType;
+			int unlockValue = selectCar.unlockValue;
 			int availableMoney = Controller.GetAvailableMoney();
 			// Spends the cash first and then records the unlock for the current carNumber.
 			if (availableMoney >= unlockValue)

@@ -12,25 +12,25 @@ public class CoinsParent : MonoBehaviour
 	{
 		// Only active children are counted and numbered. For example, with startingIndex 1 and
 		// children active, inactive, active, the indices are 1 and 2.
-		int num = startingIndex;
-		int num2 = 0;
-		for (int i = 0; i < base.transform.childCount; i++)
+		int coinIndex = startingIndex;
+		int activeCount = 0;
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			if (base.transform.GetChild(i).gameObject.activeSelf)
+			if (transform.GetChild(i).gameObject.activeSelf)
 			{
-				num2++;
+				activeCount++;
 			}
 		}
 		// The total is set before Reset runs, because Reset reports coins that were already
 		// collected.
-		Controller.UpdateTotalCoins(num2);
-		for (int j = 0; j < base.transform.childCount; j++)
+		Controller.UpdateTotalCoins(activeCount);
+		for (int j = 0; j < transform.childCount; j++)
 		{
-			if (base.transform.GetChild(j).gameObject.activeSelf)
+			if (transform.GetChild(j).gameObject.activeSelf)
 			{
-				base.transform.GetChild(j).GetComponent<Coin>().coinIndex = num;
-				base.transform.GetChild(j).GetComponent<Coin>().Reset();
-				num++;
+				transform.GetChild(j).GetComponent<Coin>().coinIndex = coinIndex;
+				transform.GetChild(j).GetComponent<Coin>().Reset();
+				coinIndex++;
 			}
 		}
 	}
