@@ -23,9 +23,9 @@ public class Coin : MonoBehaviour
 		RaycastHit hitInfo;
 		// Places the coin 1.5 units above ground found below it; when no ground is found, the coin
 		// stays where it is.
-		if (Physics.Raycast(base.transform.position, Vector3.down, out hitInfo) && hitInfo.transform.tag.Equals("Ground"))
+		if (Physics.Raycast(transform.position, Vector3.down, out hitInfo) && hitInfo.transform.tag.Equals("Ground"))
 		{
-			base.transform.position = new Vector3(hitInfo.point.x, hitInfo.point.y + 1.5f, hitInfo.point.z);
+			transform.position = new Vector3(hitInfo.point.x, hitInfo.point.y + 1.5f, hitInfo.point.z);
 		}
 	}
 

@@ -122,7 +122,7 @@ public class Collideable : MonoBehaviour
 		}
 		// An exploding barrel triggers its explosion and adds to the score at most once each,
 		// however often it is hit.
-		if (base.transform.name.Contains("Barrel_03") && !hasExploded)
+		if (transform.name.Contains("Barrel_03") && !hasExploded)
 		{
 			hasExploded = true;
 			GameController.SharedController().ShowExplosion();
@@ -132,7 +132,7 @@ public class Collideable : MonoBehaviour
 			gameObject.GetComponent<LampPost>().Hit();
 		}
 		Constants.GameType gameType = Controller.gameType;
-		if (base.transform.name.Contains("Barrel_03") && gameType == Constants.GameType.kGameBarrels && !hasCountedScore)
+		if (transform.name.Contains("Barrel_03") && gameType == Constants.GameType.kGameBarrels && !hasCountedScore)
 		{
 			hasCountedScore = true;
 			GameController.SharedController().IncreaseScore(1);

@@ -203,9 +203,9 @@ public static class Controller
 		SetValue(coinsKey + coinId, 1241);
 	}
 
-	public static bool IsCoinCollected(int coindId)
+	public static bool IsCoinCollected(int coinId)
 	{
-		int val = GetValue(coinsKey + coindId);
+		int val = GetValue(coinsKey + coinId);
 		
 		if (val == 0)
 		{

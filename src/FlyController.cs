@@ -41,7 +41,7 @@ public class FlyController : MonoBehaviour {
 		}
 	}
 
-	public void HeliReachedDestination()
+	public void ObjectReachedDestination()
 	{
 		reachedDestinationCount ++;
 		// Equality test, so extra reports past the count do not refire the event.

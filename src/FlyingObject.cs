@@ -80,7 +80,7 @@ public class FlyingObject : MonoBehaviour {
 		// Objects started with flyAtStart have no controller and report to no one.
 		if (parentController)
 		{
-			parentController.HeliReachedDestination();
+			parentController.ObjectReachedDestination();
 		}
 
 		UnRegisterDelegates();
@@ -120,7 +120,7 @@ public class FlyingObject : MonoBehaviour {
 	}
 
 	
-	public void Fly(FlyController pController)
+	public void Fly(FlyController controller)
 	{
 
 		if (isFlying == false)
@@ -133,7 +133,7 @@ public class FlyingObject : MonoBehaviour {
 			// original.
 			if (parentController == null)
 			{
-				parentController = pController;
+				parentController = controller;
 			}
 
 			if (myRigidbody == null)

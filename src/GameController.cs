@@ -108,7 +108,7 @@ public class GameController : MonoBehaviour {
 	private AudioSource doubleSpeedBonusSource;
 	private AudioSource jump150mSource;
 	private AudioSource jump100mSource;
-	private AudioSource heliCopterSource;
+	private AudioSource helicopterHitSource;
 	private AudioSource victorySource;
 	private AudioSource objectiveCompleteSource;
 	private AudioSource backgroundMusic;
@@ -165,7 +165,7 @@ public class GameController : MonoBehaviour {
 		jump100mSource = GetAudioSource(jump100mClip);
 		speedBonusSource = GetAudioSource(speedBonusClip);
 		doubleSpeedBonusSource = GetAudioSource(doubleSpeedBonusClip);
-		heliCopterSource = GetAudioSource(helicopterHitClip);
+		helicopterHitSource = GetAudioSource(helicopterHitClip);
 		victorySource = GetAudioSource(victoryClip);
 		objectiveCompleteSource = GetAudioSource(objectiveCompleteClip, 0.5f);
 		backgroundMusic = GetAudioSource(backgroundClips[0], 0.3f);
@@ -571,8 +571,8 @@ public class GameController : MonoBehaviour {
 		lastJumpDistance = jumpDistance;
 		// The saved record is raised right away, but the achievement shows once until
 		// ResetJumpNotification clears the flag.
-		int recordValue = Controller.GetRecordJump();
-		if (jumpDistance > recordValue) {
+		int recordJump = Controller.GetRecordJump();
+		if (jumpDistance > recordJump) {
 			Controller.UpdateRecordJump(jumpDistance);
 			if (!hasShownRecordJumpNotification) {
 				achLabelShowCount = 0;
@@ -616,8 +616,8 @@ public class GameController : MonoBehaviour {
 		}
 		msgLabel.text = driftString;
 		lastDriftDistance = driftDistance;
-		int recordValue = Controller.GetRecordDrift();
-		if (recordValue < driftDistance) {
+		int recordDrift = Controller.GetRecordDrift();
+		if (recordDrift < driftDistance) {
 			Controller.UpdateRecordDrift(driftDistance);
 			if (!hasShownRecordDriftNotification) {
 				hasShownRecordDriftNotification = true;
@@ -817,10 +817,10 @@ public class GameController : MonoBehaviour {
 		}
 	}
 
-	public void UpdateBonusCash(int val, string disc) {
+	public void UpdateBonusCash(int val, string desc) {
 		bonusCashLabel.text = "+$ " + val;
-		if (!disc.Equals(string.Empty)) {
-			bonusCashLabel.text += "\n" + disc;
+		if (!desc.Equals(string.Empty)) {
+			bonusCashLabel.text += "\n" + desc;
 		}
 		bonusCashLabel.gameObject.SetActive(true);
 		CancelInvoke("HideBonusCash");
@@ -839,7 +839,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	public void PlayHelicopterHitSound() {
-		heliCopterSource.Play();
+		helicopterHitSource.Play();
 	}
 
 	public void ShowVehicleMessage(string msg) {
