@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>The jobs of GameController in GamePlayScene as the start builds it, and the rules they rest on.</summary>
+/// <summary>What GameController does in GamePlayScene as the start builds it, and the rules it rests on.</summary>
 public class GamePlayTests
 {
 	const string Car = "set Car_1(Clone) VehicleParent.velMag ";

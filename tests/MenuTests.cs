@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>The main menu and car selection jobs, driven through the console as a user would.</summary>
+/// <summary>The main menu and car selection, driven through the console as a user would.</summary>
 public class MenuTests
 {
 	const string ToCarSelection = "MainMenu FreePlayPressed; wait 1; key Escape; ";
