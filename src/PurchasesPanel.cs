@@ -16,7 +16,7 @@ public class PurchasesPanel : MonoBehaviour
 	/// <summary>
 	/// Runs when the video completes. It unregisters first so the reward is given only once.
 	/// </summary>
-	private void VideoSuccessButton()
+	private void VideoCompleted()
 	{
 		AdManager.UnRegisterRewardVideoCompletion();
 		watchVideoButton.gameObject.SetActive(false);
@@ -54,7 +54,7 @@ public class PurchasesPanel : MonoBehaviour
 		}
 		
 		if (AdManager.IsRewardedVideoAvailable()) {
-			AdManager.RegisterRewardVideoCompletion(VideoSuccessButton);
+			AdManager.RegisterRewardVideoCompletion(VideoCompleted);
 			AdManager.ShowRewardedVideo();
 		}
 		else {
